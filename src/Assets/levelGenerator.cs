@@ -19,6 +19,9 @@ public class levelGenerator : MonoBehaviour {
 		l.GenerateSimpleHouse(xsize,zsize,levels);
 		l.CleanWalls ();
 		l.CreateGameObjects ();
+		List<AStarNode> path;
+		if (new AStar(l.GetNeighbors).FindPath(0, 0, 0, xsize-1, 0, zsize-1, out path))
+			TracePath(path);
 	}
 
 	void Start () {
