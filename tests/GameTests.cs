@@ -62,6 +62,8 @@ public class GameTests {
 		string output = Run("25 Horizontal=-1\n1 Horizontal=-1 Jump\n30 Horizontal=-1\n15 Vertical=1\n");
 		Assert.True(output.IndexOf("Climb") < output.IndexOf("Run"));
 		Assert.Equal(2, Position("Player").y, 1);
+		object force = typeof(mainCharacterControl).GetField("climbForce", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Find("Player").GetComponent<mainCharacterControl>());
+		Assert.InRange((float)force, 19, 19.95f);
 	}
 
 	[Fact]
@@ -84,6 +86,11 @@ public class GameTests {
 		Assert.Contains("dodooooo!", output);
 		Assert.Contains("Vie | Echap Menu/Aide | Z", output);
 		Assert.Null(Find("arrowRoot(Clone)"));
+	}
+
+	[Fact]
+	public void AimBlockedInFrontOfTheTargetIsInatteignable() {
+		Assert.Contains("| Inatteignable", Run("1 Mouse_X=-30\n80 Vertical=1\n10 Mouse0\n"));
 	}
 
 	[Fact]
@@ -145,7 +152,7 @@ public class GameTests {
 	[Fact]
 	public void SwordBlowPutsATouchedGuardToSleepOnlyWhileTheClipPlays() {
 		Assert.Contains("dodooooo!", Run("240 Vertical=1\n5 Mouse1\n5\n"));
-		Assert.DoesNotContain("dodooooo!", Run("240 Vertical=1\n10\n"));
+		Assert.DoesNotContain("dodooooo!", Run("5 Mouse1\n5\n240 Vertical=1\n10\n"));
 	}
 
 	[Fact]
