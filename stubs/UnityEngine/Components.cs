@@ -16,9 +16,9 @@ namespace UnityEngine {
 		public void Resume() { stopped = false; }
 
 		internal void Step() {
-			Vector3 way = destination - transform.position;
 			if (stopped)
 				return;
+			Vector3 way = destination - transform.position;
 			transform.LookAt(new Vector3(destination.x, transform.position.y, destination.z));
 			transform.position += way.magnitude <= speed * Time.deltaTime ? way : way.normalized * (speed * Time.deltaTime);
 		}

@@ -99,8 +99,8 @@ namespace UnityEngine {
 			List<GameObject> scene = new List<GameObject>(objects);
 			foreach (GameObject o in scene)
 				foreach (Component c in o.components.ToArray())
-					if (c is MonoBehaviour && !((MonoBehaviour)c).started && ((MonoBehaviour)c).enabled) {
-						((MonoBehaviour)c).started = true;
+					if (c is MonoBehaviour script && !script.started && script.enabled) {
+						script.started = true;
 						Call(c, "Start");
 					}
 			if (Time.timeScale > 0) {
@@ -130,7 +130,7 @@ namespace UnityEngine {
 		static void Send(List<GameObject> scene, string message) {
 			foreach (GameObject o in scene)
 				foreach (Component c in o.components.ToArray())
-					if (c is MonoBehaviour && ((MonoBehaviour)c).started && ((MonoBehaviour)c).enabled)
+					if (c is MonoBehaviour script && script.started && script.enabled)
 						Call(c, message);
 		}
 

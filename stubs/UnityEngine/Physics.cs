@@ -88,8 +88,8 @@ namespace UnityEngine {
 			List<Collider> list = new List<Collider>();
 			foreach (GameObject o in objects.ToArray())
 				foreach (Component c in o.components)
-					if (c is Collider && ((Collider)c).enabled && !o.destroyed)
-						list.Add((Collider)c);
+					if (c is Collider collider && collider.enabled && !o.destroyed)
+						list.Add(collider);
 			return list;
 		}
 
