@@ -88,9 +88,11 @@ namespace UnityEngine {
 		}
 
 		public static bool GetButton(string buttonName) { return keys.Contains(buttonName); }
-		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key.ToString()) && !lastKeys.Contains(key.ToString()); }
-		public static bool GetMouseButtonDown(int button) { return keys.Contains("Mouse" + button) && !lastKeys.Contains("Mouse" + button); }
-		public static bool GetMouseButtonUp(int button) { return !keys.Contains("Mouse" + button) && lastKeys.Contains("Mouse" + button); }
+		public static bool GetKeyDown(KeyCode key) { return Edge(key.ToString(), keys, lastKeys); }
+		public static bool GetMouseButtonDown(int button) { return Edge("Mouse" + button, keys, lastKeys); }
+		public static bool GetMouseButtonUp(int button) { return Edge("Mouse" + button, lastKeys, keys); }
+
+		static bool Edge(string name, HashSet<string> now, HashSet<string> before) { return now.Contains(name) && !before.Contains(name); }
 	}
 
 	// Collects each frame's texts; a button is true on the frame that the input clicks it.
