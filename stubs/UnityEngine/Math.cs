@@ -150,10 +150,15 @@ namespace UnityEngine {
 
 		public Vector3 extents { get { return size * 0.5f; } }
 
-		// Overlap along each axis; all three above zero when the boxes overlap.
+		// Overlap along each axis.
 		internal Vector3 Overlap(Bounds b) {
 			Vector3 d = center - b.center, s = (size + b.size) * 0.5f;
 			return new Vector3(s.x - Mathf.Abs(d.x), s.y - Mathf.Abs(d.y), s.z - Mathf.Abs(d.z));
+		}
+
+		internal bool Intersects(Bounds b) {
+			Vector3 o = Overlap(b);
+			return o.x > 0 && o.y > 0 && o.z > 0;
 		}
 
 		internal Vector3 ClosestPoint(Vector3 p) {

@@ -29,9 +29,9 @@ namespace UnityEngine {
 			transform.position += motion;
 			isGrounded = false;
 			foreach (Collider c in Physics.Colliders(Engine.objects)) {
-				Vector3 o = bounds.Overlap(c.bounds), d = bounds.center - c.bounds.center;
-				if (c.isTrigger || c.gameObject == gameObject || o.x <= 0 || o.y <= 0 || o.z <= 0)
+				if (c.isTrigger || c.gameObject == gameObject || !bounds.Intersects(c.bounds))
 					continue;
+				Vector3 o = bounds.Overlap(c.bounds), d = bounds.center - c.bounds.center;
 				float m = Mathf.Min(o.y, Mathf.Min(o.x, o.z));
 				Vector3 normal = m == o.y ? new Vector3(0, Mathf.Sign(d.y), 0) : m == o.x ? new Vector3(Mathf.Sign(d.x), 0, 0) : new Vector3(0, 0, Mathf.Sign(d.z));
 				transform.position += m * normal;
@@ -140,11 +140,10 @@ namespace UnityEngine {
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			List<Collider> all = Colliders(objects);
 			foreach (Collider a in all)
-				foreach (Collider b in all) {
-					Vector3 o = a.bounds.Overlap(b.bounds);
-					if (a.isTrigger && !b.isTrigger && a.gameObject != b.gameObject && o.x > 0 && o.y > 0 && o.z > 0)
-						now.Add((a, b));
-				}
+				if (a.isTrigger)
+					foreach (Collider b in all)
+						if (!b.isTrigger && a.gameObject != b.gameObject && a.bounds.Intersects(b.bounds))
+							now.Add((a, b));
 			foreach ((Collider a, Collider b) in now) {
 				if (!touching.Contains((a, b))) {
 					Engine.Send(a.gameObject, "OnTriggerEnter", b);
