@@ -102,12 +102,10 @@ public class GameTests {
 
 	[Fact]
 	public void TreasureThenExitWinsAndCountsTheTimesSeenThenNextLevelIsTheHouse() {
-		string output = Run("160 Vertical=1\n160 Vertical=-1\n95 Horizontal=1 Vertical=-1\n120 Vertical=1\n120 Vertical=-1\n1\n");
+		string output = Run("160 Vertical=1\n160 Vertical=-1\n95 Horizontal=1 Vertical=-1\n120 Vertical=1\n120 Vertical=-1\n1\n1 click=Niveau_Suivant\n1\n");
 		Assert.True(output.IndexOf("GoOOO") < output.IndexOf("Finish!"));
 		Assert.Contains("Tresor trouve! Va vers la sortie bleue", output);
 		Assert.Contains("GUI: Bravo | Fini en 0 mn 12 s | Tresor trouve en 0 mn 10 s | Vu 1 fois | [Recommencer] | [Niveau Suivant]", output);
-
-		Run("160 Vertical=1\n160 Vertical=-1\n95 Horizontal=1 Vertical=-1\n120 Vertical=1\n120 Vertical=-1\n1\n1 click=Niveau_Suivant\n1\n");
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(Screen.lockCursor);
