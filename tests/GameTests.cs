@@ -123,6 +123,8 @@ public class GameTests {
 		Assert.InRange(Position("Garde1").z, 1.5f, 2.5f);
 		Assert.Equal(new Vector3(0, 0, 20), Position("Garde2"));
 		Assert.NotNull(Find("simplePath(Clone)"));
+		Engine.Run(new StringReader("300\n"), () => { Program.Level(); Find("Garde1").transform.position = new Vector3(22, 0, 2); });
+		Assert.InRange(Position("Garde1").x, 23.7f, 24.1f);
 	}
 
 	[Fact]
@@ -159,7 +161,7 @@ public class GameTests {
 		Material effect = Engine.screen.material;
 		Assert.Equal(0.5f, effect.properties["_Power"]);
 		Assert.True(effect.properties.ContainsKey("_Color") && effect.properties.ContainsKey("_ColorTex"));
-		Assert.Same(Resources.Load("Textures/planches"), Find("Mur").GetComponent<Renderer>().material.properties["_mainTex"]);
+		Assert.Same(Resources.Load("Textures/planches"), Find("Mur").GetComponent<Renderer>().material.properties["_MainTex"]);
 		Assert.Equal(Position("Sortie"), Position("Agent"));
 		Vector3[] frame = Find("test").GetComponent<LineRenderer>().positions;
 		Assert.Equal(-4.5f, frame[0].x, 2);
@@ -181,6 +183,7 @@ public class GameTests {
 	[Fact]
 	public void EveryRoomOfAGeneratedHouseIsReachable() {
 		for (int i = 0; i < 10; i++) {
+			new Level(10, 4, 10).Generate();
 			Level l = new Level(10, 4, 10);
 			l.GenerateSimpleHouse(10, 10, 4);
 			l.CleanWalls();

@@ -7,7 +7,7 @@ public class changeMaterial : MonoBehaviour
 		Texture2D t = (Texture2D) Resources.Load ("Textures/planches");
 		if (!t)
 						Debug.Log ("Pb Texture!");
-		renderer.material.SetTexture ("_mainTex", t);
+		renderer.material.SetTexture ("_MainTex", t);
 	}
 	
 	void Update ()

@@ -48,6 +48,7 @@ public class mainCharacterControl : MonoBehaviour {
 	bool mouseLeftDown=false;
 	bool mouseRightDown=false;
 	bool mouseLeftUp=false;
+	bool jumpDown=false;
 	float weaponDistance=0;
 	
 	float life;
@@ -141,6 +142,8 @@ public class mainCharacterControl : MonoBehaviour {
 			mouseRightDown=true;
 		if(Input.GetMouseButtonUp(1))
 			mouseRightDown=false;
+		if(Input.GetKeyDown(KeyCode.Space))
+			jumpDown=true;
 		
 		if ( Input.GetKeyDown(KeyCode.Escape) && life>0)
 		{
@@ -272,7 +275,7 @@ public class mainCharacterControl : MonoBehaviour {
 			}
 
 			//jump
-			if(Input.GetKeyDown(KeyCode.Space))			
+			if(jumpDown || Input.GetKeyDown(KeyCode.Space))			
 			{
 				SetRunState();
 				if(vAxis < -0.2)
@@ -290,6 +293,7 @@ public class mainCharacterControl : MonoBehaviour {
 			lineRenderer.SetPosition(3,contactPoint);
 			lineRenderer.SetPosition(4,contactPoint+contactUp);
 		}
+		jumpDown=false;
 		//Set rotation to be only on y axis (no x no z)
 		Vector3 rot = transform.rotation.eulerAngles;
 		Quaternion qRot = Quaternion.Euler(0, rot.y, 0);

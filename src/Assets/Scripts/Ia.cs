@@ -149,7 +149,7 @@ public class ia : MonoBehaviour
         {
             Collider[] hitColliders = Physics.OverlapSphere(transform.position, 5);
             GameObject closestPath = null;
-            float dist = 5;
+            float dist = 5*5;
             Vector3 pos = transform.position;
             foreach (Collider c in hitColliders )
             {

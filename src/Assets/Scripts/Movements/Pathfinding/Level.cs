@@ -29,10 +29,10 @@ public class Level {
 	public void Generate(int sizeX, int sizeY, int sizeZ){
 		int r = UnityEngine.Random.Range (1, 10);
 		for (int i=0; i<r; ++i) {
-			int x = UnityEngine.Random.Range(2,10);
-			int z = UnityEngine.Random.Range(2,10);
-			int x0= UnityEngine.Random.Range(0,20);
-			int z0= UnityEngine.Random.Range(0,20);
+			int x = UnityEngine.Random.Range(2,Math.Min(10, sizeX+1));
+			int z = UnityEngine.Random.Range(2,Math.Min(10, sizeZ+1));
+			int x0= UnityEngine.Random.Range(0,Math.Min(20, sizeX-x+1));
+			int z0= UnityEngine.Random.Range(0,Math.Min(20, sizeZ-z+1));
 
 			CreateFloor(x0, z0, x, z);
 			CreateWalls(x0, z0, x, z);
