@@ -45,8 +45,6 @@ namespace UnityEngine {
 			Engine.objects.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
-
 		public T GetComponent<T>() where T : Component {
 			return (T)components.Find(c => c is T);
 		}

@@ -44,7 +44,7 @@ public class ia : MonoBehaviour
         Sleeping = 4,
     };
 
-    //Technical to spieler for his mission
+    //Used by the player for his mission
     public bool Seen()
     {
         return seen;
@@ -66,7 +66,7 @@ public class ia : MonoBehaviour
         animator.SetBool("IsWalking", true);
         animator.SetBool("IsRunning", false);
 
-        navMeshAgent.speed = 1;
+        navMeshAgent.speed = speed;
 
         this.timeNotSeen = 0;
     }
@@ -173,7 +173,7 @@ public class ia : MonoBehaviour
                 int p = 0;
                 foreach (var t in transforms)
                 {
-                    if(t.gameObject == closestPath.gameObject)
+                    if(t.gameObject == closestPath)
                     {
                         index = p;
                     }
@@ -226,7 +226,7 @@ public class ia : MonoBehaviour
     {
         //update the can or not see the player.
 
-        if(state != State.Sleeping) //Speleir's can't see anymore
+        if(state != State.Sleeping) //Sleepers can't see anymore
         {
             RaycastHit hit;
             Vector3 origin = transform.collider.bounds.center + new Vector3(0, 2 * transform.collider.bounds.extents.y, 0);// origin at eyes level
@@ -254,8 +254,7 @@ public class ia : MonoBehaviour
                 timeSeen += Time.deltaTime;
                 if(timeSeen < 1 && state == State.Normal)
                 {
-                    Color color = Color.red;
-                    color = Color.Lerp(Color.green, Color.red, timeSeen);
+                    Color color = Color.Lerp(Color.green, Color.red, timeSeen);
                     lineRenderer.enabled = true;
                     lineRenderer.SetVertexCount(2);
                     lineRenderer.SetColors(color, color);
