@@ -93,11 +93,11 @@ public class mainCharacterControl : MonoBehaviour {
 		timeStart = Time.time;
 		
 		//Add colider for the right hand
-		Transform handJntLeft =
+		Transform handJntRight =
 			transform.Find("perso/Armature/root/spine1/spine2/shoulder_r/upperArm_r/lowerArm_r/hand_r");
 		GameObject rightHandCollider = Instantiate ( Resources.Load("Prefabs/cubeCollider"),
-					handJntLeft.position, Quaternion.identity) as GameObject;
-		rightHandCollider.transform.parent = handJntLeft;
+					handJntRight.position, Quaternion.identity) as GameObject;
+		rightHandCollider.transform.parent = handJntRight;
 		
 	}
 	
@@ -171,10 +171,10 @@ public class mainCharacterControl : MonoBehaviour {
 				moveDirection = new Vector3(0,moveDirection.y,0);
 			
 			Vector3 camForward = camera.transform.forward;
-			Vector3 forward = new Vector3(camForward.x, 0, camera.transform.forward.z);
+			Vector3 forward = new Vector3(camForward.x, 0, camForward.z);
 			forward.Normalize();
 			Vector3 camRight = camera.transform.right;
-			Vector3 right = new Vector3(camRight.x, 0, camera.transform.right.z);
+			Vector3 right = new Vector3(camRight.x, 0, camRight.z);
 			right.Normalize();
 			Vector3 dir = Input.GetAxis("Vertical") * forward + Input.GetAxis("Horizontal") * right;
 				
@@ -441,8 +441,8 @@ public class mainCharacterControl : MonoBehaviour {
 			
 			//Draw target
 			if(mouseLeftDown){
-				GUIStyle oldStyle = new GUIStyle(GUI.skin.GetStyle("Label"));
-				oldStyle.normal.textColor = Color.black;
+				GUIStyle blackStyle = new GUIStyle(GUI.skin.GetStyle("Label"));
+				blackStyle.normal.textColor = Color.black;
 				
 				GUIStyle redStyle = new GUIStyle(GUI.skin.GetStyle("Label"));
 				redStyle.normal.textColor = Color.red;
@@ -451,7 +451,7 @@ public class mainCharacterControl : MonoBehaviour {
 				if(weaponDistance < 0)
 					GUI.Label(new Rect(Screen.width/2-7+20, Screen.height*targetHeightCoeff-10, 90, 20), "Inatteignable", redStyle);
 				else if (weaponDistance < weaponRange)
-					GUI.Label(new Rect(Screen.width/2-7+20, Screen.height*targetHeightCoeff-10, 70, 20), string.Format("{0:0.0}", weaponDistance)+" m", oldStyle);
+					GUI.Label(new Rect(Screen.width/2-7+20, Screen.height*targetHeightCoeff-10, 70, 20), string.Format("{0:0.0}", weaponDistance)+" m", blackStyle);
 					
 			}
 		}
