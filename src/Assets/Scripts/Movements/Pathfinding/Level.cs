@@ -88,11 +88,11 @@ public class Level {
 			int randX = UnityEngine.Random.Range(minSize, sizeX - minSize +1);
 
 			//hack
-			float vZ = Mathf.Min( (float)(randX)/(float)(sizeZ) , (float)(sizeZ)/(float)(randX) );
-			float vX = Mathf.Min ((float)(randZ) / (float)(sizeX), (float)(sizeX) / (float)(randZ));
+			float vZ = Mathf.Min( (float)randX/sizeZ , (float)sizeZ/randX );
+			float vX = Mathf.Min ((float)randZ / sizeX, (float)sizeX / randZ);
 			bool cutX = vX > vZ; 
 
-			if(fCutZ && !fCutX || fCutV && cutX != false){
+			if(fCutZ && !fCutX || fCutV && cutX){
 				//cut in Z
 				GenerateBSPRooms(x0, z0, sizeX, randZ, it -1, ref nb);
 				GenerateBSPRooms(x0, z0 + randZ, sizeX, sizeZ - randZ, it-1, ref nb);
@@ -101,7 +101,7 @@ public class Level {
 				cells[x0 + xDoor, 0, z0 + randZ].walls [(int)Compass.S].enable = false;
 				cells[x0 + xDoor, 0, z0 + randZ-1].walls [(int)Compass.N].enable = false;
 			}
-			if(fCutX && !fCutZ || fCutV && cutX != true){
+			if(fCutX && !fCutZ || fCutV && !cutX){
 				//cut in X
 				GenerateBSPRooms(x0, z0, randX, sizeZ, it-1, ref nb);
 				GenerateBSPRooms(x0 + randX, z0, sizeX - randX, sizeZ, it-1, ref nb);
