@@ -39,7 +39,7 @@ public static class Program {
 		Box(Make("Sol", null, 0, -0.5f, 0), 100, 1, 100);
 		GameObject settings = Make("Reglages", null, 0, 0, 0);
 		settings.AddComponent<globalSettings>();
-		settings.AddComponent<NevMeshManager>();
+		settings.AddComponent<NavMeshManager>();
 
 		GameObject player = Make("Player", "Player", 0, 0, 0);
 		player.layer = 8;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class NevMeshManager : MonoBehaviour {
+public class NavMeshManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
